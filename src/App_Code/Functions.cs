@@ -4,6 +4,8 @@ using System.Web;
 
 public static class Functions
 {
+    private static readonly Object clicksLock = new Object();
+
     public static System.Boolean isAjaxSecured(String referer)
     {
         Uri from;
@@ -14,6 +16,9 @@ public static class Functions
     public static void TrackObjectClick(int visitid, int pageid, int objid)
     {
         String row = String.Format("{0},{1},{2},{3:s}\n", visitid, pageid, objid, DateTime.Now);
-        File.AppendAllText(HttpContext.Current.Server.MapPath("~/App_Data/clicks.csv"), row);
+        lock (clicksLock)
+        {
+            File.AppendAllText(HttpContext.Current.Server.MapPath("~/App_Data/clicks.csv"), row);
+        }
     }
 }
