@@ -56,8 +56,6 @@ public class ajax_Click : System.Web.UI.Page, IRequiresSessionState
                 visitid = Convert.ToInt32(Request.QueryString["visitid"]);
             }
 
-            String url = Request.QueryString["url"];
-
             if (objid > 0 && pageid > 0 && visitid > 0)
             {
                 try
